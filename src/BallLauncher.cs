@@ -30,6 +30,7 @@ public class BallLauncher : MonoBehaviour
 
         if (debugPath)
         {
+            DrawPath();
         }
 
         if(inshow)
@@ -47,9 +48,9 @@ public class BallLauncher : MonoBehaviour
         transform.SetParent(null);
         if (ball && ball.GetComponent<Rigidbody2D>())
         {
-            // This sets the 3D physics gravity; the Rigidbody2D here uses 2D gravity scaled by
+            // This sets the 2D physics gravity that the Rigidbody2D here falls under, scaled by
             // gravityScale.
-            Physics.gravity = Vector3.up * gravity;
+            Physics2D.gravity = Vector3.up * gravity;
             ball.gravityScale = 1f;
             ball.velocity = CalculateLaunchData().initialVelocity;
             inshow = true;

@@ -21,14 +21,12 @@ namespace UnityEngine
             objects.Clear();
             jobs.Clear();
             Time.time = 0f;
-            Time.deltaTime = 0f;
             Physics2D.gravity = new Vector2(0f, -9.81f);
         }
 
         // One frame: Start once, Update, bodies move, then the Invokes, coroutines and Destroys that are due.
         public static void Step(float seconds)
         {
-            Time.deltaTime = seconds;
             Time.time += seconds;
             List<MonoBehaviour> behaviours = Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
             foreach (MonoBehaviour b in behaviours.Where(b => !b.started).ToList())

@@ -153,11 +153,12 @@ public class AchyCollision : MonoBehaviour
                     }
 
                     // From two hits on, the struck part is knocked loose, and OnDie runs only when
-                    // the count equals exactly 2 so later hits do not call it again.
+                    // the count equals exactly 2 and the enemy is not dead yet, so no hit calls it
+                    // twice.
                     if(coll.transform.root && coll.transform.root.gameObject.GetComponent<EnamyShoot>() && coll.transform.root.gameObject.GetComponent<EnamyShoot>().checkdie >= 2)
                     {
                         StartCoroutine(GetAchy(coll.gameObject, parent.GetComponent<Rigidbody2D>().velocity));
-                        if (coll.transform.root.gameObject.GetComponent<EnamyShoot>().checkdie == 2)
+                        if (coll.transform.root.gameObject.GetComponent<EnamyShoot>().checkdie == 2 && !coll.transform.root.gameObject.GetComponent<EnamyShoot>().isdie)
                         {
                             coll.transform.root.gameObject.GetComponent<EnamyShoot>().OnDie();
                         }
@@ -169,8 +170,9 @@ public class AchyCollision : MonoBehaviour
                     {
                         coll.transform.root.gameObject.GetComponent<EnamyShoot>().OndesTroid();
                     }
-                    // A hit on the part named "H" kills at once while the count is below 4.
-                    if(coll.gameObject.name == "H" && coll.transform.root.gameObject.GetComponent<EnamyShoot>().checkdie < 4 && coll.transform.root.gameObject.GetComponent<EnamyShoot>())
+                    // A hit on the part named "H" kills at once while the count is below 2; from 2
+                    // on, the block above has already knocked it loose.
+                    if(coll.gameObject.name == "H" && coll.transform.root.gameObject.GetComponent<EnamyShoot>().checkdie < 2 && coll.transform.root.gameObject.GetComponent<EnamyShoot>())
                     {
                         coll.transform.root.gameObject.GetComponent<EnamyShoot>().OnDie();
 

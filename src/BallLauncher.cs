@@ -63,7 +63,7 @@ public class BallLauncher : MonoBehaviour
         // the target itself.
         float displacementY = target.y - 0.5f - ball.position.y;
 
-        Vector3 displacementXZ = new Vector3(target.x - ball.position.x, target.y - ball.position.y);
+        Vector3 displacementXZ = new Vector3(target.x - ball.position.x, 0);
         // Rise time is sqrt(-2h/g) and fall time is sqrt(2(dy-h)/g); with gravity -18, h 2 and dy
         // -1 this is 0.471 + 0.577 = 1.05 s. Gravity must be negative and dy no higher than h, or
         // a root becomes NaN.

@@ -218,9 +218,10 @@ public class GameTests
 
         launcher.target = new Vector2(5f, 0f);
         launcher.h = 2f;
+        ball.position = new Vector2(0f, 1f);
         launcher.Launch();
-        // Up 2 under gravity -18, then down 2.5 to half a unit below the target.
-        Assert.Equal(5f / (Mathf.Sqrt(4f / 18f) + Mathf.Sqrt(5f / 18f)), ball.velocity.x, 3);
+        // From y 1, up 2 under gravity -18, then down 3.5 to half a unit below the target.
+        Assert.Equal(5f / (Mathf.Sqrt(4f / 18f) + Mathf.Sqrt(7f / 18f)), ball.velocity.x, 3);
         Assert.Equal(Mathf.Sqrt(2f * 18f * 2f), ball.velocity.y, 3);
         float nearest = float.MaxValue;
         while (launcher && Time.time < 5f)

@@ -114,7 +114,6 @@ public class BallLauncher : MonoBehaviour
         target = new Vector2(distin,0);
         h = Random.Range(0.5f,5);
         LaunchData launchData = CalculateLaunchData();
-        Vector3 previousDrawPoint = ball.position;
         // This returns the point one tenth of the way along the chosen arc, not the landing spot.
         float simulationTime = 0.1f * launchData.timeToTarget;
         Vector2 displacement = launchData.initialVelocity * simulationTime + Vector3.up * gravity * simulationTime * simulationTime / 2f;
